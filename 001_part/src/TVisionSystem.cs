@@ -2,6 +2,20 @@ using System.Runtime.InteropServices;
 
 public class TVisionSystem : System.IDisposable
 {
+    public TVisionSystem()
+    {
+        unsafe
+        {
+            mCamera = Module1.createCamera();
+            mSaveImg = Module1.createSaveImg();
+            mDetectePerson0 = Module1.createPersonDetecte();
+            mDetectePerson1 = Module1.createPersonDetecte();
+            mDetectePerson2 = Module1.createPersonDetecte();
+            mDetectePerson3 = Module1.createPersonDetecte();
+            mShareMM = Module1.createShareMem();
+        }
+    }
+
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
         // Resources are released only on an explicit Dispose, never on the false path.
@@ -158,6 +172,98 @@ public class TVisionSystem : System.IDisposable
         System.GC.KeepAlive(this);
     }
 
+    /// <summary>
+    /// Returns 0 opened, 1 already open, 2 login failed, 3 play failed.
+    /// </summary>
+    public int openCamera(int idx, string ip, string account, string password, int resolution, int agreementType)
+    {
+        int functionReturnValue = 0;
+        unsafe
+        {
+            functionReturnValue = Module1.openCamera(mCamera, idx, ip, account, password, resolution, agreementType);
+        }
+        System.GC.KeepAlive(this);
+        return functionReturnValue;
+    }
+
+    /// <summary>
+    /// Returns 0 closed, 1 already closed, 2 close failed.
+    /// </summary>
+    public int closeCamera(int idx)
+    {
+        int functionReturnValue = 0;
+        unsafe
+        {
+            functionReturnValue = Module1.closeCamera(mCamera, idx);
+        }
+        System.GC.KeepAlive(this);
+        return functionReturnValue;
+    }
+
+    /// <summary>
+    /// The latest frame of the camera, or null while it is closed.
+    /// </summary>
+    public System.Drawing.Bitmap getImage(int idx)
+    {
+        System.Drawing.Bitmap functionReturnValue = null;
+        unsafe
+        {
+            functionReturnValue = Module1.getImage(mCamera, idx);
+        }
+        System.GC.KeepAlive(this);
+        return functionReturnValue;
+    }
+
+    /// <summary>
+    /// Detects people on the current frame of camera idx with detector idx. While setNeedUploadImg
+    /// is set, the frame is also saved into the upload folder when people appear in a camera whose
+    /// previous detection found none.
+    /// </summary>
+    public TDetectePersonRes detectePerson(int idx)
+    {
+        TDetectePersonRes functionReturnValue = new TDetectePersonRes();
+        unsafe
+        {
+            TPersonDetecte* detector = idx == 1 ? mDetectePerson1 : idx == 2 ? mDetectePerson2 : idx == 3 ? mDetectePerson3 : mDetectePerson0;
+            functionReturnValue.personRects.AddRange(Module1.detectePerson(detector, mCamera, idx));
+            functionReturnValue.isHavePerson = functionReturnValue.personRects.Count > 0;
+            if (mNeedUploadImg && functionReturnValue.isHavePerson && !mLastHavePerson[idx])
+            {
+                Module1.saveImage(mCamera, idx, mUploadImgDir);
+            }
+        }
+        mLastHavePerson[idx] = functionReturnValue.isHavePerson;
+        System.GC.KeepAlive(this);
+        return functionReturnValue;
+    }
+
+    public void setNeedUploadImg([MarshalAs(UnmanagedType.U1)] bool need, string dir)
+    {
+        mUploadImgDir = dir;
+        mNeedUploadImg = need;
+    }
+
+    public void setSaveImgPath(string path)
+    {
+        unsafe
+        {
+            Module1.setSaveImgPath(mSaveImg, path);
+        }
+        System.GC.KeepAlive(this);
+    }
+
+    /// <summary>
+    /// Saves the current frame of camera idx under [save path]/SaveImg/camera[idx + 1]/.
+    /// </summary>
+    public void saveImage(int idx)
+    {
+        unsafe
+        {
+            Module1.saveImage(mSaveImg, mCamera, idx);
+        }
+        System.GC.KeepAlive(this);
+    }
+
     [return: MarshalAs(UnmanagedType.U1)]
     public bool readDetectLayerShow()
     {
@@ -188,6 +294,9 @@ public class TVisionSystem : System.IDisposable
     unsafe private TPersonDetecte* mDetectePerson3;
     unsafe private TShareMem* mShareMM;
     private bool mIsOpenByProcess;
+    private bool mNeedUploadImg;
+    private string mUploadImgDir;
+    private bool[] mLastHavePerson = new bool[4];
 
 
     public void Dispose()

@@ -602,7 +602,12 @@ namespace valreVo
                     // Only CRLF becomes a paragraph break. The trailing space ends the control
                     // word so the next text is not read as part of it.
                     formatLogMessage = formatLogMessage.Replace("\r\n", "\\par ");
-                    content.Append(formatLogMessage);
+                    // Each character above 127 is written as \uN? (N its signed 16-bit value), so
+                    // a reader that takes the RTF as ASCII still shows Chinese text.
+                    foreach (char c in formatLogMessage)
+                    {
+                        content.Append(c > 127 ? "\\u" + (short)c + "?" : c.ToString());
+                    }
                     content.Append("\\par");
                 }
 

@@ -69,7 +69,7 @@ namespace ValreDex
             }
             // Messages are picked by 1 minus the language value, so each message table holds two
             // entries in reverse order to the language enum; camera numbers are logged from 1.
-            TLogView.log(TLogLevel.logINFO, string.Format(Common.LanSwitch.msgStartDetect[1 - (int)Common.m_language], idx + 1));
+            TLogView.log(TLogLevel.eInfo, string.Format(Common.LanSwitch.msgStartDetect[1 - (int)Common.m_language], idx + 1));
             _detectThreadList[idx].Run();
             DetectStateList[idx] = true;
         }
@@ -83,7 +83,7 @@ namespace ValreDex
         {
             if (!DetectStateList[idx])
                 return;
-            TLogView.log(TLogLevel.logINFO, string.Format(Common.LanSwitch.msgStopDetect[1 - (int)Common.m_language], idx + 1));
+            TLogView.log(TLogLevel.eInfo, string.Format(Common.LanSwitch.msgStopDetect[1 - (int)Common.m_language], idx + 1));
             _detectThreadList[idx].Stop();
             DetectStateList[idx] = false;
         }
@@ -104,7 +104,7 @@ namespace ValreDex
         {
             if (SaveImgStateList[idx])
                 return;
-            TLogView.log(TLogLevel.logINFO, string.Format(Common.LanSwitch.msgStartSaveImg[1 - (int)Common.m_language], idx + 1));
+            TLogView.log(TLogLevel.eInfo, string.Format(Common.LanSwitch.msgStartSaveImg[1 - (int)Common.m_language], idx + 1));
             // The camera index is set again before every run and stop, so the thread always works
             // on its own camera.
             _saveImgThreadList[idx].SetIdx(idx);
@@ -120,7 +120,7 @@ namespace ValreDex
         {
             if (!SaveImgStateList[idx])
                 return;
-            TLogView.log(TLogLevel.logINFO, string.Format(Common.LanSwitch.msgStopSaveImg[1 - (int)Common.m_language], idx + 1));
+            TLogView.log(TLogLevel.eInfo, string.Format(Common.LanSwitch.msgStopSaveImg[1 - (int)Common.m_language], idx + 1));
             _saveImgThreadList[idx].SetIdx(idx);
             _saveImgThreadList[idx].Stop();
             SaveImgStateList[idx] = false;

@@ -28,7 +28,7 @@ namespace ValreDex
             if (_cameraIdx == 0) {
                 if (Common.OssManager.getUploadPermission("ValreDex")) {
                     
-                    valreVo.TLogView.log(valreVo.TLogLevel.lInfo, Common.LanSwitch.msgStartUpload[1 - (int)Common.m_language]);
+                    valreVo.TLogView.log(valreVo.TLogLevel.eInfo, Common.LanSwitch.msgStartUpload[1 - (int)Common.m_language]);
                     //保存图片
                     string uploadDir = Common.UserConfig.GAppSaveImgDir;
                     if (!System.IO.Directory.Exists(uploadDir))

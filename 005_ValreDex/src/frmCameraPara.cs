@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Drawing;
 using System.Windows.Forms;
-using ValreDex.Properties;
 
 namespace ValreDex
 {

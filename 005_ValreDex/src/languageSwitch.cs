@@ -1,5 +1,5 @@
 using System;
-using bcsOSS;
+using DalsaVia;
 using CyvoZo;
 using System.Timers;
 using System.IO;
