@@ -104,6 +104,33 @@ namespace ValreDex.Tests
             return true;
         }
 
+        /// <summary>
+        /// Runs the action on a thread of its own, as the program's window runs: inside a test,
+        /// Task.Factory.StartNew (TLogView) would take the test framework's scheduler.
+        /// </summary>
+        public static void OnOwnThread(Action action)
+        {
+            Exception failure = null;
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    failure = ex;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (failure != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+            }
+        }
+
         public static byte[] ShareMem()
         {
             using (FileStream file = new FileStream(Environment.GetEnvironmentVariable("VALREDEX_SHAREMEM"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))

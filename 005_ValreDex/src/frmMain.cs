@@ -16,7 +16,7 @@ namespace ValreDex
         private readonly CameraView[] mCameraViews = new CameraView[4];
         private readonly TableLayoutPanel mTlpViews = new TableLayoutPanel { Dock = DockStyle.Fill };
         private readonly TLogView mLogView = new TLogView { Dock = DockStyle.Bottom, Height = 160 };
-        private readonly Timer mTimerShow = new Timer { Interval = 40 };
+        private readonly Timer mTimerShow = new Timer { Interval = 100 };
         private readonly DetectManager mDetectManager;
 
         public frmMain()
@@ -205,6 +205,7 @@ namespace ValreDex
             mDetectManager.ShutThread();
             for (int i = 0; i < Common.UserConfig.mCameraCnt; i++)
             {
+                Common.VisionSystem.writeEnable(i, false);
                 Common.cameraThread.CloseCamera(i);
             }
             TLogView.log(TLogLevel.eInfo, Common.LanSwitch.msgProgramExit[1 - (int)Common.m_language]);
