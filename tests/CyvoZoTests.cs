@@ -141,6 +141,9 @@ namespace ValreDex.Tests
             using (Form form = new Form { ClientSize = new Size(400, 400) })
             {
                 CameraView view = new CameraView(400, 400) { CameraIdx = 2 };
+                // Its update timer forces a full garbage collection every 10 ms, which stalls the
+                // later tests of this process under Mono.
+                TestEnv.Field<Timer>(view, "tmrUpdate").Stop();
                 form.Controls.Add(view);
                 form.Show();
                 view.ShowImage(new Bitmap(1000, 500));
