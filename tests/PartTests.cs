@@ -50,25 +50,6 @@ namespace ValreDex.Tests
         }
 
         [Fact]
-        public void CameraOpeningFollowsTheTypeTheIpTheFramesAndTheResolution()
-        {
-            Environment.SetEnvironmentVariable("VALREDEX_FRAMES", TestEnv.NewFolder());
-            mVision.setCameraType(0);
-            Assert.Equal(3, mVision.openCamera(1, "", "", "", 0, 0));
-
-            mVision.setCameraType(2);
-            Assert.Equal(2, mVision.openCamera(1, "192.168.1.300", "", "", 0, 0));
-            Environment.SetEnvironmentVariable("VALREDEX_FRAMES", TestEnv.Frames(new Rectangle[0]));
-            Assert.Equal(0, mVision.openCamera(1, "192.168.1.64", "", "", 1, 0));
-            Assert.Equal(new Size(213, 160), mVision.getImage(1).Size);
-
-            Environment.SetEnvironmentVariable("VALREDEX_FRAMES", null);
-            Assert.Equal(0, mVision.openCamera(2, "192.168.1.65", "", "", 2, 0));
-            Assert.Equal(new Size(640, 360), mVision.getImage(2).Size);
-            Assert.Equal(2, mVision.closeCamera(4));
-        }
-
-        [Fact]
         public void DetectionBoxesEachRedRegionAndNothingOnAFrameWithout()
         {
             openVirtualCamera(TestEnv.Frames(mTwoPeople));

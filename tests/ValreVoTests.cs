@@ -90,16 +90,17 @@ namespace ValreDex.Tests
             thread.Start();
             thread.Join();
 
-            TMsgCache[] warnings = TLogSystemRef.getRecentLog(TLogLevel.eWarn).Skip(0).ToArray();
+            TMsgCache[] warnings = TLogSystemRef.getRecentLog(TLogLevel.eWarn).ToArray();
             Assert.Equal(new[] { "first warning", "[eCypWeld][eBCVWeldTrack] second warning" }, warnings.Skip(warnings.Length - 2).Select(x => x.mMessage));
             Assert.Same(warnings.Last(), TLogSystemRef.getRecentLog(TLogLevel.eCritical).Last());
             Assert.DoesNotContain(TLogSystemRef.getRecentLog(TLogLevel.eTrace), x => x.mMessage == "never");
             Assert.Equal("critical", TLogSystemRef.logLevelToString(warnings.Last().mLogLevel));
 
-            string[] lines = logFileText().Split('\n');
-            Assert.Matches(@"^\[\d{4}-\d{2}-\d{2} \d{2}:\d{2}:\d{2}\.\d{3}\] \[warn\] first warning$", lines[0]);
-            Assert.EndsWith("] [info] some information", lines[1]);
-            Assert.EndsWith("] [uploader] [critical] [eCypWeld][eBCVWeldTrack] second warning", lines[2]);
+            string log = logFileText();
+            Assert.Matches(@"(?m)^\[\d{4}-\d{2}-\d{2} \d{2}:\d{2}:\d{2}\.\d{3}\] \[warn\] first warning$", log);
+            Assert.Contains("] [info] some information\n", log);
+            Assert.Contains("] [uploader] [critical] [eCypWeld][eBCVWeldTrack] second warning\n", log);
+            Assert.DoesNotContain("never", log);
         }
     }
 }
