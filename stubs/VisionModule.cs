@@ -354,14 +354,10 @@ public static unsafe class Module1
                     right = Math.Max(right, x);
                     top = Math.Min(top, y);
                     bottom = Math.Max(bottom, y);
-                    foreach (int n in new[] { x > 0 ? p - 1 : -1, x < w - 1 ? p + 1 : -1, p - w, p + w })
-                    {
-                        if (n >= 0 && n < red.Length && red[n])
-                        {
-                            red[n] = false;
-                            stack.Push(n);
-                        }
-                    }
+                    pushRed(red, stack, x > 0 ? p - 1 : -1);
+                    pushRed(red, stack, x < w - 1 ? p + 1 : -1);
+                    pushRed(red, stack, p - w);
+                    pushRed(red, stack, p + w);
                 }
                 Rectangle box = new Rectangle(left, top, right - left + 1, bottom - top + 1);
                 if (count >= 50 && (double)count / (box.Width * box.Height) >= aDetector->mConfidence)
@@ -373,6 +369,18 @@ public static unsafe class Module1
             cache.mConfidence = aDetector->mConfidence;
             cache.mResult = result.ToArray();
             return cache.mResult;
+        }
+    }
+
+    /// <summary>
+    /// Takes pixel n into the region being filled when it is red and not taken yet.
+    /// </summary>
+    private static void pushRed(bool[] aRed, Stack<int> aStack, int n)
+    {
+        if (n >= 0 && n < aRed.Length && aRed[n])
+        {
+            aRed[n] = false;
+            aStack.Push(n);
         }
     }
 
