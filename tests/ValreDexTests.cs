@@ -167,25 +167,31 @@ namespace ValreDex.Tests
         [Fact]
         public void SettingsOpenWithTheCameraValuesAndOkAppliesThem()
         {
+            // The default brand, Dahua, without an IP: the first camera fails to log in.
             newProgram(TestEnv.Frames(mTwoPeople), config =>
             {
+                config.mCameraType = 1;
                 config.mShowLog = true;
                 config.GetCameraConfig(1).mIP = "192.168.1.64";
             });
             withMainWindow(form =>
             {
                 Assert.Single(shownViews(form));
+                Assert.False(Common.cameraThread.CameraStateList[0]);
                 TLogView logView = TestEnv.Field<TLogView>(form, "mLogView");
                 Assert.True(logView.Visible);
-                // The second camera's settings, from the first view's menu after one camera more.
+                // The second camera's settings, from the first view's menu after one camera more,
+                // and the virtual brand, which opens the cameras again.
                 withDialog(() => TestEnv.Field<ContextMenuStrip>(shownViews(form)[0], "contextMenuStrip").Items[0].PerformClick(), dialog =>
                 {
                     control<ComboBox>(dialog, "cbCameraCnt").SelectedIndex = 1;
                     control<CheckBox>(dialog, "ckShowMsg").Checked = false;
+                    control<RadioButton>(dialog, "rbDemo").Checked = true;
                     control<Button>(dialog, "btnConfirm").PerformClick();
                 });
                 Assert.Equal(2, shownViews(form).Count);
-                Assert.True(Common.cameraThread.CameraStateList[1]);
+                Assert.True(Common.cameraThread.CameraStateList[0] && Common.cameraThread.CameraStateList[1]);
+                Assert.True(TestEnv.WaitFor(() => shownImage(shownViews(form)[0]) != null));
                 Assert.False(logView.Visible);
 
                 withDialog(() => new frmCameraPara(1).ShowDialog(form), dialog =>

@@ -45,6 +45,8 @@ namespace ValreDex
             setConfthresh();
             while (_runDetect)
             {
+                // This sleep keeps the loop from spinning while the camera is closed.
+                Thread.Sleep(10);
                 if (!Common.cameraThread.CameraStateList[_cameraIdx])
                     continue;
 

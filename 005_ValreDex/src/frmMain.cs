@@ -18,6 +18,8 @@ namespace ValreDex
         private readonly TLogView mLogView = new TLogView { Dock = DockStyle.Bottom, Height = 160 };
         private readonly Timer mTimerShow = new Timer { Interval = 100 };
         private readonly DetectManager mDetectManager;
+        // The brand the cameras were opened with.
+        private int mCameraType;
 
         public frmMain()
         {
@@ -47,7 +49,8 @@ namespace ValreDex
 
             // DetectManager comes first: it fills getImgLock.
             mDetectManager = new DetectManager();
-            Common.VisionSystem.setCameraType(Common.UserConfig.mCameraType);
+            mCameraType = Common.UserConfig.mCameraType;
+            Common.VisionSystem.setCameraType(mCameraType);
             for (int i = 0; i < Common.UserConfig.mCameraCnt; i++)
             {
                 Common.cameraThread.OpenCamera(i);
@@ -188,6 +191,16 @@ namespace ValreDex
                     applyCameraJobs(i);
                     Common.cameraThread.CloseCamera(i);
                 }
+            }
+            // The brand is one setting for all cameras, read when a camera opens.
+            if (Common.UserConfig.mCameraType != mCameraType)
+            {
+                for (int i = 0; i < cameraCnt; i++)
+                {
+                    Common.cameraThread.CloseCamera(i);
+                    Common.cameraThread.OpenCamera(i);
+                }
+                mCameraType = Common.UserConfig.mCameraType;
             }
             if ((e.Type & VisionSysParamChanged.cameraParamChange) != 0 && e.CameraIdx < cameraCnt)
             {
