@@ -192,17 +192,18 @@ namespace ValreDex
                     Common.cameraThread.CloseCamera(i);
                 }
             }
-            // The brand is one setting for all cameras, read when a camera opens.
+            // The brand is one setting for all cameras, read when a camera opens: the cameras that
+            // were open before this save open again with it, the one changed among them too.
             if (Common.UserConfig.mCameraType != mCameraType)
             {
-                for (int i = 0; i < cameraCnt; i++)
+                for (int i = 0; i < Math.Min(cameraCnt, lastCameraCnt); i++)
                 {
                     Common.cameraThread.CloseCamera(i);
                     Common.cameraThread.OpenCamera(i);
                 }
                 mCameraType = Common.UserConfig.mCameraType;
             }
-            if ((e.Type & VisionSysParamChanged.cameraParamChange) != 0 && e.CameraIdx < cameraCnt)
+            else if ((e.Type & VisionSysParamChanged.cameraParamChange) != 0 && e.CameraIdx < cameraCnt)
             {
                 Common.cameraThread.CloseCamera(e.CameraIdx);
                 Common.cameraThread.OpenCamera(e.CameraIdx);
