@@ -259,6 +259,25 @@ namespace ValreDex.Tests
                 Assert.Equal(1, TestEnv.ShareMem()[8]);
             });
             Assert.Equal(new byte[] { 0, 0 }, TestEnv.ShareMem().Skip(8).Take(2));
+
+            // A frame that can't be read fails both detection and saving; the frame lock stays free.
+            string broken = TestEnv.NewFolder();
+            File.WriteAllText(Path.Combine(broken, "frame0.png"), "no image");
+            newProgram(broken, config => config.GetCameraConfig(1).mSaveDelay = 100);
+            DetectManager manager = new DetectManager();
+            Common.cameraThread.OpenCamera(1);
+            manager.StartDetect(1);
+            manager.StartSaveImg(1);
+            TestEnv.WaitFor(() => false, 500);
+            bool isLockFree = Common.getImgLock[1].WaitOne(1000);
+            if (isLockFree)
+            {
+                Common.getImgLock[1].ReleaseMutex();
+            }
+            manager.StopDetect(1);
+            manager.StopSaveImg(1);
+            Common.cameraThread.CloseCamera(1);
+            Assert.True(isLockFree);
         }
 
         [Fact]
@@ -303,8 +322,12 @@ namespace ValreDex.Tests
                 Assert.True(TestEnv.WaitFor(() => TestEnv.ShareMem().Skip(8 + 32).Take(2).SequenceEqual(new byte[] { 1, 1 })));
                 alarmTest.Checked = false;
                 Assert.True(TestEnv.WaitFor(() => TestEnv.ShareMem().Skip(8 + 32).Take(2).SequenceEqual(new byte[] { 0, 0 })));
+                alarmTest.Checked = true;
+                Assert.True(TestEnv.WaitFor(() => TestEnv.ShareMem().Skip(8 + 32).Take(2).SequenceEqual(new byte[] { 1, 1 })));
                 dialog.Close();
             });
+            // Closed while checked, the dialog clears the flags too.
+            Assert.Equal(new byte[] { 0, 0 }, TestEnv.ShareMem().Skip(8 + 32).Take(2));
         }
 
         [Fact]

@@ -50,8 +50,8 @@ namespace ValreDex
                 if (!Common.cameraThread.CameraStateList[_cameraIdx])
                     continue;
 
-                // The 5 ms wait paces the loop and checks for Stop. On exit, writePeople is called
-                // with false before returning.
+                // The 5 ms wait paces the loop and checks for Stop. On exit, this way or through
+                // the loop's flag, writePeople is called with false before returning.
                 if (_exitEvent.WaitOne(5))
                 {
                     Common.VisionSystem.writePeople(_cameraIdx, false);
@@ -66,17 +66,19 @@ namespace ValreDex
                     // The queue has no bound, so something must dequeue the results while
                     // detection runs.
                     DetectResList.Enqueue(taskres);
-
-                    Common.getImgLock[_cameraIdx].ReleaseMutex();
-                    
                 }
                 catch
                 {
                     continue;
                 }
+                finally
+                {
+                    Common.getImgLock[_cameraIdx].ReleaseMutex();
+                }
 
                 
             }
+            Common.VisionSystem.writePeople(_cameraIdx, false);
         }
 
         public DetectThread(int camereIdx = 0)

@@ -43,12 +43,14 @@ namespace ValreDex
                     Common.getImgLock[_cameraIdx].WaitOne();
 
                     Common.VisionSystem.saveImage(_cameraIdx);
-                    Common.getImgLock[_cameraIdx].ReleaseMutex();
-
                 }
                 catch
                 {
                     continue;
+                }
+                finally
+                {
+                    Common.getImgLock[_cameraIdx].ReleaseMutex();
                 }
 
                 

@@ -307,7 +307,7 @@ namespace ValreDex
             this.ckMainStream.AutoSize = true;
             this.ckMainStream.Checked = true;
             this.ckMainStream.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.ckMainStream.Location = new System.Drawing.Point(8, -36);
+            this.ckMainStream.Location = new System.Drawing.Point(8, 0);
             this.ckMainStream.Name = "ckMainStream";
             this.ckMainStream.Size = new System.Drawing.Size(60, 16);
             this.ckMainStream.TabIndex = 12;
@@ -556,6 +556,7 @@ namespace ValreDex
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "相机参数设置";
             this.Shown += new System.EventHandler(this.frmCameraPara_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.frmCameraPara_FormClosed);
             this.gbGlobal.ResumeLayout(false);
             this.gbGlobal.PerformLayout();
             this.gbCameraBrand.ResumeLayout(false);

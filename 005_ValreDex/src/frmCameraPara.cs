@@ -279,7 +279,7 @@ namespace ValreDex
 
         private void HideSavePictureControls()
         {
-            if (!Common.UserConfig.GetCameraConfig(CameraIdx).mNeedSaveImg)
+            if (Common.UserConfig.GetCameraConfig(CameraIdx) != null && !Common.UserConfig.GetCameraConfig(CameraIdx).mNeedSaveImg)
             {
                 lblSaveDelay.Visible = false;
                 nUDDelay.Visible = false;
@@ -298,14 +298,14 @@ namespace ValreDex
             {
                 LoadParams();
             }
-            if (!Common.UserConfig.GetCameraConfig(CameraIdx).mNeedDetecte)
+            if (Common.UserConfig.GetCameraConfig(CameraIdx) != null && !Common.UserConfig.GetCameraConfig(CameraIdx).mNeedDetecte)
             {
                 lblDetectRate.Visible = false;
                 nUDSensibility.Visible = false;
                 ckDetRegion.Visible = false;
 
             }
-            if (!Common.UserConfig.GetCameraConfig(CameraIdx).mNeedSaveImg)
+            if (Common.UserConfig.GetCameraConfig(CameraIdx) != null && !Common.UserConfig.GetCameraConfig(CameraIdx).mNeedSaveImg)
             {
                 lblSaveDelay.Visible = false;
                 nUDDelay.Visible = false;
@@ -497,6 +497,19 @@ namespace ValreDex
             {
                 Common.VisionSystem.writePeople(CameraIdx, false);
                 Common.VisionSystem.writeEnable(CameraIdx, false);
+            }
+        }
+
+        /// <summary>
+        /// The timer stops with the dialog, so a dialog closed in test mode clears both flags as
+        /// unchecking the box does.
+        /// </summary>
+        private void frmCameraPara_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (mNeedAlarmTest)
+            {
+                mNeedAlarmTest = false;
+                timerAlarmTest_Tick(sender, e);
             }
         }
 
