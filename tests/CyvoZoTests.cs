@@ -43,6 +43,19 @@ namespace ValreDex.Tests
                 logServer.saveLogToFile(file);
                 Assert.Equal(box.Text, File.ReadAllText(file));
             }
+
+            // A second start stops the first thread, and closing the form without stop the second.
+            LogServer closed = new LogServer();
+            System.Threading.Thread first;
+            using (Form form = new Form())
+            {
+                form.Controls.Add(closed);
+                closed.start();
+                first = TestEnv.Field<System.Threading.Thread>(closed, "mLogThread");
+                closed.start();
+                Assert.True(first.Join(1000));
+            }
+            Assert.True(TestEnv.Field<System.Threading.Thread>(closed, "mLogThread").Join(1000));
         }
 
         [Fact]
@@ -106,6 +119,15 @@ namespace ValreDex.Tests
 
             Assert.Equal("reply to {\"cmd\":1}", bcsHTTPClient.Post("http://127.0.0.1:" + port + "/", "{\"cmd\":1}"));
             Assert.Equal("{\"cmd\":1}", received);
+            // A Chinese reply is counted in bytes, and a client that closes its side, right after
+            // its request, gets the reply and then finds the server's side closed too.
+            using (TcpClient client = new TcpClient("127.0.0.1", port))
+            {
+                client.Client.Send(System.Text.Encoding.UTF8.GetBytes("POST / HTTP/1.1\r\n\r\n开始"));
+                client.Client.Shutdown(SocketShutdown.Send);
+                client.Client.ReceiveTimeout = 2000;
+                Assert.Equal("HTTP/1.1 200 OK\r\nContent-Length: 15\r\n\r\nreply to 开始", new StreamReader(client.GetStream()).ReadToEnd());
+            }
             Assert.False(new bcsHTTPServer(port).startSever());
         }
 
@@ -171,6 +193,14 @@ namespace ValreDex.Tests
                 Assert.Equal(2, reportedCamera);
                 Assert.Equal(new Rectangle(100, 50, 500, 250), reported);
             }
+
+            // The update timer goes with the view.
+            CameraView closed = new CameraView();
+            using (Form form = new Form())
+            {
+                form.Controls.Add(closed);
+            }
+            Assert.False(TestEnv.Field<Timer>(closed, "tmrUpdate").Enabled);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
 
@@ -1320,8 +1321,8 @@ namespace CyvoZo
                 return;
             if (aPBDraw.Image != null)
             {
-                Graphics aGraphics = Graphics.FromImage(aPBDraw.Image);
-                aGraphics.Clear(Color.Transparent);
+                using (Graphics aGraphics = Graphics.FromImage(aPBDraw.Image))
+                    aGraphics.Clear(Color.Transparent);
             }
         }
         /// <summary>
@@ -1435,7 +1436,7 @@ namespace CyvoZo
             SizeF textSize = e.Graphics.MeasureString(textStr, this.Font);
             // The label is kept inside the box by pushing it in from each edge. It is placed below
             // the end point when the line runs downward and above it otherwise.
-            e.Graphics.DrawString(textStr, this.Font, new SolidBrush(Color.Red), new PointF((endScenePos.X - (int)textSize.Width / 2) >= pBShowImage.Width ? pBShowImage.Width - (int)textSize.Width : (endScenePos.X - (int)textSize.Width / 2 <= 0 ? 0 : endScenePos.X - (int)textSize.Width), endScenePos.Y >= pBShowImage.Height ? pBShowImage.Height - (int)textSize.Height : (endScenePos.Y <= 0 ? 0 : endScenePos.Y > startScenePos.Y ? endScenePos.Y + (int)textSize.Height / 2 : endScenePos.Y - (int)textSize.Height)));
+            e.Graphics.DrawString(textStr, this.Font, Brushes.Red, new PointF((endScenePos.X - (int)textSize.Width / 2) >= pBShowImage.Width ? pBShowImage.Width - (int)textSize.Width : (endScenePos.X - (int)textSize.Width / 2 <= 0 ? 0 : endScenePos.X - (int)textSize.Width), endScenePos.Y >= pBShowImage.Height ? pBShowImage.Height - (int)textSize.Height : (endScenePos.Y <= 0 ? 0 : endScenePos.Y > startScenePos.Y ? endScenePos.Y + (int)textSize.Height / 2 : endScenePos.Y - (int)textSize.Height)));
         }
 
         /// <summary>
@@ -1451,7 +1452,8 @@ namespace CyvoZo
 
             if (pBDrawDetRegion.Image == null)
                 pBDrawDetRegion.Image = new Bitmap(pBDrawDetRegion.Width, pBDrawDetRegion.Height);
-            Graphics.FromImage(pBDrawDetRegion.Image).Clear(Color.Transparent);
+            using (Graphics aGraphics = Graphics.FromImage(pBDrawDetRegion.Image))
+                aGraphics.Clear(Color.Transparent);
             this.detRegionRectangle.LineColor = Color.LimeGreen;
             this.detRegionRectangle.LineWidth = 3;
             if (_isModifyDetectRegion)
@@ -1512,7 +1514,8 @@ namespace CyvoZo
 
             if (pBDrawROI.Image == null)
                 pBDrawROI.Image = new Bitmap(this.Width, this.Height);
-            Graphics.FromImage(pBDrawROI.Image).Clear(Color.Transparent);
+            using (Graphics aGraphics = Graphics.FromImage(pBDrawROI.Image))
+                aGraphics.Clear(Color.Transparent);
             this.roiRectangle.LineColor = Color.Red;
             this.roiRectangle.LineWidth = 3;
             this.roiArc.ArcColor = Color.Red;
@@ -1652,6 +1655,7 @@ namespace CyvoZo
                         RectangleF drawRectF = new RectangleF(x, y, textSize.Width, textSize.Height);
                         e.Graphics.DrawString(drawTextList[i].textStr, drawFont, drawTextList[i].textColor, drawRectF, stringFormatNear);
                     }
+                    drawFont.Dispose();
                 }
                 return;
             }
@@ -1768,6 +1772,8 @@ namespace CyvoZo
 
         private void SaveShowPicture(object sender, EventArgs e)
         {
+            if (pBShowImage.Image == null)
+                return;
             SaveFileDialog fileDialog = new SaveFileDialog();
             string desktopDir = System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
             fileDialog.InitialDirectory = desktopDir;
@@ -1782,7 +1788,9 @@ namespace CyvoZo
 
             if (fileDialog.ShowDialog(this) == DialogResult.OK)
             {
-                pBShowImage.Image.Save(fileDialog.FileName);
+                // The format follows the filter chosen; All Files keeps the image's own.
+                ImageFormat[] formats = { ImageFormat.Bmp, ImageFormat.Png, ImageFormat.Jpeg, pBShowImage.Image.RawFormat };
+                pBShowImage.Image.Save(fileDialog.FileName, formats[fileDialog.FilterIndex - 1]);
             }
         }
         private void pBShowImage_Paint(object sender, PaintEventArgs e)
@@ -2112,6 +2120,7 @@ namespace CyvoZo
             if (disposing && (components != null))
             {
                 components.Dispose();
+                tmrUpdate.Dispose();
             }
             base.Dispose(disposing);
         }

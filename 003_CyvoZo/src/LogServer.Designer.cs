@@ -8,6 +8,7 @@ namespace CyvoZo
 
         protected override void Dispose(bool disposing)
         {
+            stop();
             if(disposing && (components != null))
             {
                 components.Dispose();

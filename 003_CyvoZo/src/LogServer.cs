@@ -29,7 +29,10 @@ namespace CyvoZo
                 case 5: mDefaultColor = Color.White; break;
                 default: mDefaultColor = Color.Black; break;
             }
+            // A second start stops the earlier thread, and the thread ends with the process.
+            stop();
             mLogThread = new Thread(doWork);
+            mLogThread.IsBackground = true;
             mLogThread.Start();
         }
 
@@ -58,8 +61,8 @@ namespace CyvoZo
             // to the UI thread.
             this.BeginInvoke(new Action(() =>
             {
-                richTextBox_Log.AppendText(DateTime.Now.ToString() + ": " + msg + "\n");
                 string logMsg = DateTime.Now.ToString() + ": " + msg + "\n";
+                richTextBox_Log.AppendText(logMsg);
                 // AppendText has just put this line at the end of the box, so its start is the
                 // text length minus the line length.
                 richTextBox_Log.Select(richTextBox_Log.Text.Length - logMsg.Length, logMsg.Length);

@@ -51,6 +51,8 @@ namespace CyvoZo
             }
 
             TopMost = true;
+            mIsInputFinished = false;
+            mIsCancelClicked = false;
             Show();
 
             while (true)
@@ -82,12 +84,12 @@ namespace CyvoZo
             Size = new Size(300, 150);
             Text = aTitle;
 
-            // Closing is always vetoed and turned into Cancel, so the form is only ever hidden,
-            // never disposed here.
+            // Closing turns into Cancel. A user's close is vetoed, so the form is only hidden;
+            // an application exit or a shutdown goes on.
             FormClosing += (sender, e) =>
             {
                 mBtnCancel.PerformClick();
-                e.Cancel = true;
+                e.Cancel = e.CloseReason == CloseReason.UserClosing;
             };
 
             // 
@@ -183,8 +185,7 @@ namespace CyvoZo
             mBtnCancel.Text = "取消";
             mBtnCancel.Click += (sender, e) =>
             {
-                // Hiding the form does not clear the flags, so a second showInputDialog call
-                // returns at once.
+                // showInputDialog clears the flags, so the dialog can be shown again.
                 mIsCancelClicked = true;
                 Visible = false;
             };

@@ -69,11 +69,14 @@ namespace CyvoZo
         /// </summary>
         public bool sendData(String aReplyStr, int aPort)
         {
-            for (int i = 0; i < mReceiveThreads.Count; i++)
+            lock (mReceiveThreads)
             {
-                if (mReceiveThreads[i].isConnected() && mReceiveThreads[i].IPcom == aPort)
+                for (int i = 0; i < mReceiveThreads.Count; i++)
                 {
-                    return mReceiveThreads[i].serverWriteHTTP(aReplyStr);
+                    if (mReceiveThreads[i].isConnected() && mReceiveThreads[i].IPcom == aPort)
+                    {
+                        return mReceiveThreads[i].serverWriteHTTP(aReplyStr);
+                    }
                 }
             }
             return false;
@@ -110,7 +113,7 @@ namespace CyvoZo
 
         /// <summary>
         /// Runs forever on a background thread. Each connection gets its own receive thread and is
-        /// added to the list that sendData searches.
+        /// added to the list that sendData searches, from which the closed ones are dropped.
         /// </summary>
         private void doAcceptWork()
         {
@@ -123,10 +126,14 @@ namespace CyvoZo
                 TReceiveThread aReceiveThread = new TReceiveThread();
                 // 设置接收数据的大小
                 aReceiveThread.BufferSize = mMaxBufferSize;
-                // 启动单独线程来接收数据
-                aReceiveThread.start(aAcceptSoket);
- 
-                mReceiveThreads.Add(aReceiveThread);
+                // The new client is in the list before sendData can look for it.
+                lock (mReceiveThreads)
+                {
+                    mReceiveThreads.RemoveAll(x => !x.isConnected());
+                    // 启动单独线程来接收数据
+                    aReceiveThread.start(aAcceptSoket);
+                    mReceiveThreads.Add(aReceiveThread);
+                }
             }
         }
 
@@ -135,17 +142,17 @@ namespace CyvoZo
             public static getCleintStrSlot getCleintStr = null;
 
             /// <summary>
-            /// The reader thread starts before mPort is read, so a message arriving at once can be
-            /// reported with port 0.
+            /// mPort is read before the reader thread starts, so a message arriving at once is
+            /// reported with the client's port.
             /// </summary>
             public void start(Socket aSocket)
             {
                 mSocket = aSocket;
+                IPEndPoint endPoint = (IPEndPoint)mSocket.RemoteEndPoint;
+                mPort = endPoint.Port;
                 mReceiveThread = new Thread(doReceiveWork);
                 mReceiveThread.IsBackground = true;
                 mReceiveThread.Start();
-                IPEndPoint endPoint = (IPEndPoint)mSocket.RemoteEndPoint;
-                mPort = endPoint.Port;
             }
 
             public bool isConnected()
@@ -169,15 +176,15 @@ namespace CyvoZo
             #endregion
 
             /// <summary>
-            /// Content-Length is counted in characters, but serverWrite encodes with
-            /// Encoding.Default, so the byte count differs whenever the reply has non-ASCII text.
+            /// The reply is sent as UTF-8, as requests are read, and Content-Length counts its
+            /// bytes.
             /// </summary>
             public bool serverWriteHTTP(String aReplyMsg)
             {
                 String aStr2 = "";
                 aStr2 = aStr2 + "HTTP/1.1 200 OK";
                 aStr2 = aStr2 + "\r\n";
-                aStr2 = aStr2 + "Content-Length: " + aReplyMsg.Length.ToString() + "\r\n";
+                aStr2 = aStr2 + "Content-Length: " + Encoding.UTF8.GetByteCount(aReplyMsg).ToString() + "\r\n";
                 aStr2 = aStr2 + "\r\n";
                 aStr2 = aStr2 + aReplyMsg.ToString();
                 return serverWrite(aStr2);
@@ -187,7 +194,7 @@ namespace CyvoZo
             {
                 // Each Receive result is handled as one whole message; a request split across
                 // reads, or two requests in one read, are not rejoined or separated. A return of 0
-                // means the peer closed the connection.
+                // means the peer closed the connection, and the socket is closed on leaving.
                 while (true)
                 {
                     try
@@ -227,6 +234,7 @@ namespace CyvoZo
                         break;//客户端的socket连接断开时就会出现[监听异常，退出某一个客户端的连接]
                     }
                 }
+                mSocket.Close();
             }
 
 
@@ -266,9 +274,9 @@ namespace CyvoZo
             private String getClientCommandStr(String aMsg)
             {
                 String aResultStr = "";
-                // LastIndexOf finds the last blank line, so the body starts 4 characters after it.
+                // The first blank line ends the head, so the body starts 4 characters after it.
                 // For "GET / HTTP/1.1\r\n\r\nabc" this gives "abc".
-                int length = aMsg.LastIndexOf("\r\n\r\n");
+                int length = aMsg.IndexOf("\r\n\r\n");
                 if (length != -1)
                 {
                     aResultStr = aMsg.Substring(length + 4, aMsg.Length - length - 4);
@@ -285,7 +293,7 @@ namespace CyvoZo
             {
                 if (mSocket.Connected)
                 {
-                    Byte[] sendBytes = Encoding.Default.GetBytes(aStr);
+                    Byte[] sendBytes = Encoding.UTF8.GetBytes(aStr);
                     mSocket.Send(sendBytes);
                     return true;
                 }
