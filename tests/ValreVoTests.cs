@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using CyvoZo;
 using valreVo;
@@ -31,12 +32,15 @@ namespace ValreDex.Tests
         {
             TestEnv.OnOwnThread(() =>
             {
+                TLogView logView = new TLogView { Dock = DockStyle.Fill };
+                TLogView untagged = new TLogView(false) { Dock = DockStyle.Bottom };
                 using (Form form = new Form())
                 {
-                    TLogView logView = new TLogView { Dock = DockStyle.Fill };
                     form.Controls.Add(logView);
+                    form.Controls.Add(untagged);
                     form.Show();
                     logView.startDisplay();
+                    untagged.startDisplay();
                     logView.setDisplayLogLevel(TLogLevel.eInfo);
                     logView.setLogColorTheme(TLogColorTheme.eDark);
                     TLogView.setSavingLogLevel(TLogLevel.eWarn);
@@ -67,12 +71,20 @@ namespace ValreDex.Tests
                         Assert.DoesNotContain("while paused", box.Text);
                         logView.setRefreshStatus(false);
                         Assert.True(TestEnv.WaitFor(() => box.Text.Contains("while paused")));
+
+                        // Without the level tag, a message's leading digit stays.
+                        TLogView.log(TLogLevel.eInfo, "4 cameras open");
+                        RichTextBox untaggedBox = untagged.Controls.OfType<RichTextBox>().Single();
+                        Assert.True(TestEnv.WaitFor(() => untaggedBox.Text.Contains("] 4 cameras open")));
                     }
                     finally
                     {
                         TLogView.setSavingLogLevel(TLogLevel.eInfo);
                     }
                 }
+                // Closed, the views' polling loops end.
+                string[] loops = { "_mDisplayTask", "_mLogTransferTask" };
+                Assert.True(TestEnv.WaitFor(() => loops.All(x => TestEnv.Field<Task>(logView, x).IsCompleted && TestEnv.Field<Task>(untagged, x).IsCompleted), 2000));
             });
         }
 

@@ -179,8 +179,17 @@ namespace valreVo
             _mRtb.ScrollToCaret();
         }
 
+        /// <summary>
+        /// Both polling loops end with the control; they are not waited for, as the display loop
+        /// may be waiting for this thread.
+        /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                _mLogTransferTaskCancellationToken.Cancel();
+                _mDisplayTaskCancellationToken.Cancel();
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
@@ -586,6 +595,9 @@ namespace valreVo
                             break;
                     }
 
+                    // A space ends the level color's control word, so a message that follows it
+                    // at once keeps a leading digit or space.
+                    content.Append(" ");
                     // The level tag is drawn in the level color, after the timestamp.
                     if (_mShowLogLevelFlag)
                     {
