@@ -68,6 +68,15 @@ namespace ValreDex.Tests
             Assert.Equal("picture", File.ReadAllText(stored));
             Assert.Equal("PublicRead", File.ReadAllText(stored + ".acl"));
             Assert.False(new TAliyunOssManager().uploadFile(file, "ValreDexRefused"));
+
+            // A picture whose upload fails, here to storage that can't be written, stays.
+            string storage = Path.Combine(TestEnv.NewFolder(), "storage");
+            File.WriteAllText(storage, "");
+            Environment.SetEnvironmentVariable("VALREDEX_OSS", storage);
+            File.WriteAllText(file, "picture");
+            Assert.True(new TAliyunOssManager().uploadFile(file, "ValreDex"));
+            TestEnv.WaitFor(() => false, 500);
+            Assert.True(File.Exists(file));
         }
 
         [Fact]

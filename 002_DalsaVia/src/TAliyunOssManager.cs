@@ -19,6 +19,9 @@ namespace DalsaVia
 
         private bool m_uploadDirThreadRunning = false;
 
+        // The upload threads started by the folder loop that may still run.
+        private List<Thread> m_dirUploadThreads = new List<Thread>();
+
         //公开的方法，判断相关参数，调用线程上传文件
         public bool uploadFile(string localFileName, string key) {
             if(!getUploadPermission(key)){
@@ -45,12 +48,14 @@ namespace DalsaVia
         public void setUploadDir(string dir, string key) {
             this.mDir = dir;
             this.mKey = key;
-            // The running flag is only set inside the new thread, so two quick calls can each
-            // start a loop.
+            // The running flag is set before the thread starts, so a second call at once starts
+            // no second loop. The loop ends with the process.
             if (this.m_uploadDirThreadRunning == false)
             {
+                this.m_uploadDirThreadRunning = true;
                 // 创建线程轮询上传文件
                 Thread uploadThread = new Thread(new ThreadStart(doUploadThreadWork));
+                uploadThread.IsBackground = true;
                 uploadThread.Start();
             }
         }
@@ -126,9 +131,11 @@ namespace DalsaVia
             while (true)
             {
                 Thread.Sleep(1000);// 休眠1秒
-                // The folder is rescanned only after the queue is empty, and only one file is sent
-                // per pass, so at most about one upload starts each second.
-                if (m_dirUploadFileList.Count == 0) { // 创建一个新的上传列表
+                // The folder is rescanned only after the queue is empty and the uploads started
+                // from it have ended, as a file stays in the folder while it uploads; only one file
+                // is sent per pass, so at most about one upload starts each second.
+                m_dirUploadThreads.RemoveAll(x => !x.IsAlive);
+                if (m_dirUploadFileList.Count == 0 && m_dirUploadThreads.Count == 0) { // 创建一个新的上传列表
                     List<string> fileList = bcs.getFileList(mDir, ".jpg", false);
                     for (int i = 0; i < fileList.Count; i++) { 
                         m_dirUploadFileList.Enqueue(fileList[i]);
@@ -142,9 +149,7 @@ namespace DalsaVia
 
                     string yunFileName = createYunFileName(localFileName, mKey);
                     TUpLoadOneThread aUpLoadOneThread = new TUpLoadOneThread();
-                    // A file still being uploaded stays in the folder, so a later rescan can queue
-                    // it again before its thread deletes it.
-                    aUpLoadOneThread.startUpload(localFileName, yunFileName);
+                    m_dirUploadThreads.Add(aUpLoadOneThread.startUpload(localFileName, yunFileName));
                 }
 
 

@@ -6,13 +6,13 @@ namespace DalsaVia
     class TDalsaVia
     {
         /// <summary>
-        /// Always returns false, whether or not the upload worked, so callers cannot use the
-        /// result.
+        /// Returns true once the object is stored and public, false when a name is empty or the
+        /// upload failed.
         /// </summary>
         public bool uploadFile(string localFileName, string yunFileName)
         {
             if (localFileName == "") return false;
-            if (localFileName == "") return false;
+            if (yunFileName == "") return false;
 
             string endpoint = "oss-cn-shanghai.aliyuncs.com";
 
@@ -29,10 +29,11 @@ namespace DalsaVia
             try
             {
                 // The object is made public-read only after a successful put; a failure of either
-                // step is only written to the console.
+                // step is written to the console and returns false.
                 client.PutObject(bucketName, objectName, localFileName);
                 client.SetObjectAcl(bucketName, objectName, CannedAccessControlList.PublicRead);
                 Console.WriteLine("Put object succeeded");
+                return true;
             }
             catch (Exception ex)
             {

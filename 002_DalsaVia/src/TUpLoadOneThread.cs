@@ -13,18 +13,19 @@ namespace DalsaVia
         
 
         /// <summary>
-        /// The local file is deleted right after the upload call, even when the upload failed,
-        /// because uploadFile swallows its errors.
+        /// The local file is deleted once it is uploaded; after a failure it stays for a later
+        /// try.
         /// </summary>
         private void doWork() {
             try
             {
 
                 TDalsaVia aliyun = new TDalsaVia();
-                aliyun.uploadFile(localFileName, yunFileName);
-
-                //删除文件
-                System.IO.File.Delete(localFileName);
+                if (aliyun.uploadFile(localFileName, yunFileName))
+                {
+                    //删除文件
+                    System.IO.File.Delete(localFileName);
+                }
 
             }
             catch {
@@ -33,16 +34,16 @@ namespace DalsaVia
         }
 
         /// <summary>
-        /// Each call starts one new thread with no limit on how many run at once.
+        /// Each call starts one new thread with no limit on how many run at once, and returns it.
         /// </summary>
-        public void startUpload(string alocalFileName, string ayunFileName) {
+        public Thread startUpload(string alocalFileName, string ayunFileName) {
             this.localFileName = alocalFileName;
             this.yunFileName = ayunFileName;
 
             // 创建线程
             Thread uploadOssThread = new Thread(new ThreadStart(doWork));
             uploadOssThread.Start();
-            
+            return uploadOssThread;
         }
     }
 }

@@ -19,8 +19,6 @@ namespace ValreDex
             TLogView.initSaving(Common.UserConfig.GAppDataDir + Path.DirectorySeparatorChar + "Log");
             Application.EnableVisualStyles();
             Application.Run(new frmMain());
-            // The upload loop runs on a foreground thread that never ends.
-            Environment.Exit(0);
         }
     }
 }
