@@ -29,48 +29,48 @@ public class TVisionSystem : System.IDisposable
     {
         unsafe
         {
-            Module1.st(mCamera);
+            Module1.closeAllCameras(mCamera);
             {
                 var camera = mCamera;
                 // Null pointers are skipped, so a slot that was never set is not passed on.
                 if (camera != null)
                 {
-                    Module1.tn(camera, 1u);
+                    Module1.deleteCamera(camera, 1u);
                 }
             }
             {
                 var detector = mDetectePerson0;
                 if (detector != null)
                 {
-                    Module1.to(detector, 1u);
+                    Module1.deletePersonDetecte(detector, 1u);
                 }
             }
             {
                 var detector = mDetectePerson1;
                 if (detector != null)
                 {
-                    Module1.to(detector, 1u);
+                    Module1.deletePersonDetecte(detector, 1u);
                 }
             }
             {
                 var detector = mDetectePerson2;
                 if (detector != null)
                 {
-                    Module1.to(detector, 1u);
+                    Module1.deletePersonDetecte(detector, 1u);
                 }
             }
             {
                 var detector = mDetectePerson3;
                 if (detector != null)
                 {
-                    Module1.to(detector, 1u);
+                    Module1.deletePersonDetecte(detector, 1u);
                 }
             }
             {
                 var shareMem = mShareMM;
                 if (shareMem != null)
                 {
-                    Module1.tp(shareMem, 1u);
+                    Module1.deleteShareMem(shareMem, 1u);
                 }
             }
         }
@@ -109,7 +109,7 @@ public class TVisionSystem : System.IDisposable
     public unsafe bool getCameraStatus(int cameraidx)
     {
         bool functionReturnValue = false;
-        functionReturnValue = Module1.ss(mCamera, cameraidx);
+        functionReturnValue = Module1.getCameraStatus(mCamera, cameraidx);
         System.GC.KeepAlive(this);
         return functionReturnValue;
     }
@@ -121,19 +121,19 @@ public class TVisionSystem : System.IDisposable
             // Indices outside 0 to 3 match no branch and are ignored without error.
             if (cameraidx == 0)
             {
-                Module1.tf(mDetectePerson0, confidence);
+                Module1.setConfidence(mDetectePerson0, confidence);
             }
             if (cameraidx == 1)
             {
-                Module1.tf(mDetectePerson1, confidence);
+                Module1.setConfidence(mDetectePerson1, confidence);
             }
             if (cameraidx == 2)
             {
-                Module1.tf(mDetectePerson2, confidence);
+                Module1.setConfidence(mDetectePerson2, confidence);
             }
             if (cameraidx == 3)
             {
-                Module1.tf(mDetectePerson3, confidence);
+                Module1.setConfidence(mDetectePerson3, confidence);
             }
         }
         System.GC.KeepAlive(this);
@@ -143,12 +143,12 @@ public class TVisionSystem : System.IDisposable
     {
         unsafe
         {
-            Module1.tv(mShareMM, idx, enable);
+            Module1.writeEnable(mShareMM, idx, enable);
             // Disabling a slot also writes false through the same call writePeople uses, so a
             // disabled slot does not keep a stale presence value.
             if ((enable) == false)
             {
-                Module1.tx(mShareMM, idx, false);
+                Module1.writePeople(mShareMM, idx, false);
             }
         }
         System.GC.KeepAlive(this);
@@ -158,7 +158,7 @@ public class TVisionSystem : System.IDisposable
     {
         unsafe
         {
-            Module1.tx(mShareMM, idx, isHave);
+            Module1.writePeople(mShareMM, idx, isHave);
         }
         System.GC.KeepAlive(this);
     }
@@ -167,7 +167,7 @@ public class TVisionSystem : System.IDisposable
     {
         unsafe
         {
-            Module1.tw(mShareMM, idx);
+            Module1.writeTime(mShareMM, idx);
         }
         System.GC.KeepAlive(this);
     }

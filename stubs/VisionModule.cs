@@ -232,12 +232,12 @@ public static unsafe class Module1
         }
     }
 
-    public static bool ss(TCamera* aCamera, int aIdx)
+    public static bool getCameraStatus(TCamera* aCamera, int aIdx)
     {
         return get<CameraSlot[]>(aCamera->mHandle)[aIdx].mIsOpen;
     }
 
-    public static void st(TCamera* aCamera)
+    public static void closeAllCameras(TCamera* aCamera)
     {
         for (int i = 0; i < 4; i++)
         {
@@ -296,7 +296,7 @@ public static unsafe class Module1
         }
     }
 
-    public static void tf(TPersonDetecte* aDetector, double aConfidence)
+    public static void setConfidence(TPersonDetecte* aDetector, double aConfidence)
     {
         aDetector->mConfidence = aConfidence;
     }
@@ -427,32 +427,32 @@ public static unsafe class Module1
         return (TShareSlot*)((byte*)aShareMem + 8) + aIdx;
     }
 
-    public static void tv(TShareMem* aShareMem, int aIdx, bool aEnable)
+    public static void writeEnable(TShareMem* aShareMem, int aIdx, bool aEnable)
     {
         slotOf(aShareMem, aIdx)->mEnable = (byte)(aEnable ? 1 : 0);
     }
 
-    public static void tx(TShareMem* aShareMem, int aIdx, bool aIsHave)
+    public static void writePeople(TShareMem* aShareMem, int aIdx, bool aIsHave)
     {
         slotOf(aShareMem, aIdx)->mPeople = (byte)(aIsHave ? 1 : 0);
     }
 
-    public static void tw(TShareMem* aShareMem, int aIdx)
+    public static void writeTime(TShareMem* aShareMem, int aIdx)
     {
         slotOf(aShareMem, aIdx)->mTime = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds;
     }
 
-    public static void tn(TCamera* aCamera, uint aFlags)
+    public static void deleteCamera(TCamera* aCamera, uint aFlags)
     {
         free(aCamera);
     }
 
-    public static void to(TPersonDetecte* aDetector, uint aFlags)
+    public static void deletePersonDetecte(TPersonDetecte* aDetector, uint aFlags)
     {
         free(aDetector);
     }
 
-    public static void tp(TShareMem* aShareMem, uint aFlags)
+    public static void deleteShareMem(TShareMem* aShareMem, uint aFlags)
     {
         MemoryMappedViewAccessor view;
         lock (mShareViews)
