@@ -30,48 +30,30 @@ public class TVisionSystem : System.IDisposable
         unsafe
         {
             Module1.closeAllCameras(mCamera);
+            // Null pointers are skipped, so a slot that was never set is not passed on.
+            if (mCamera != null)
             {
-                var camera = mCamera;
-                // Null pointers are skipped, so a slot that was never set is not passed on.
-                if (camera != null)
-                {
-                    Module1.deleteCamera(camera, 1u);
-                }
+                Module1.deleteCamera(mCamera, 1u);
             }
+            if (mDetectePerson0 != null)
             {
-                var detector = mDetectePerson0;
-                if (detector != null)
-                {
-                    Module1.deletePersonDetecte(detector, 1u);
-                }
+                Module1.deletePersonDetecte(mDetectePerson0, 1u);
             }
+            if (mDetectePerson1 != null)
             {
-                var detector = mDetectePerson1;
-                if (detector != null)
-                {
-                    Module1.deletePersonDetecte(detector, 1u);
-                }
+                Module1.deletePersonDetecte(mDetectePerson1, 1u);
             }
+            if (mDetectePerson2 != null)
             {
-                var detector = mDetectePerson2;
-                if (detector != null)
-                {
-                    Module1.deletePersonDetecte(detector, 1u);
-                }
+                Module1.deletePersonDetecte(mDetectePerson2, 1u);
             }
+            if (mDetectePerson3 != null)
             {
-                var detector = mDetectePerson3;
-                if (detector != null)
-                {
-                    Module1.deletePersonDetecte(detector, 1u);
-                }
+                Module1.deletePersonDetecte(mDetectePerson3, 1u);
             }
+            if (mShareMM != null)
             {
-                var shareMem = mShareMM;
-                if (shareMem != null)
-                {
-                    Module1.deleteShareMem(shareMem, 1u);
-                }
+                Module1.deleteShareMem(mShareMM, 1u);
             }
         }
         // Keeps this instance reachable until the native calls above have returned.
@@ -83,8 +65,7 @@ public class TVisionSystem : System.IDisposable
     {
         // This only stores the flag that readDetectLayerShow checks. It always returns true.
         mIsOpenByProcess = aIsOpenByprocess;
-        bool functionReturnValue = true;
-        return functionReturnValue;
+        return true;
     }
 
     public void languageSwitch(int aLan)
@@ -108,10 +89,9 @@ public class TVisionSystem : System.IDisposable
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool getCameraStatus(int cameraidx)
     {
-        bool functionReturnValue = false;
-        functionReturnValue = Module1.getCameraStatus(mCamera, cameraidx);
+        bool isOpen = Module1.getCameraStatus(mCamera, cameraidx);
         System.GC.KeepAlive(this);
-        return functionReturnValue;
+        return isOpen;
     }
 
     public void setConfidence(int cameraidx, double confidence)
@@ -146,7 +126,7 @@ public class TVisionSystem : System.IDisposable
             Module1.writeEnable(mShareMM, idx, enable);
             // Disabling a slot also writes false through the same call writePeople uses, so a
             // disabled slot does not keep a stale presence value.
-            if ((enable) == false)
+            if (!enable)
             {
                 Module1.writePeople(mShareMM, idx, false);
             }
@@ -177,13 +157,13 @@ public class TVisionSystem : System.IDisposable
     /// </summary>
     public int openCamera(int idx, string ip, string account, string password, int resolution, int agreementType)
     {
-        int functionReturnValue = 0;
+        int status;
         unsafe
         {
-            functionReturnValue = Module1.openCamera(mCamera, idx, ip, account, password, resolution, agreementType);
+            status = Module1.openCamera(mCamera, idx, ip, account, password, resolution, agreementType);
         }
         System.GC.KeepAlive(this);
-        return functionReturnValue;
+        return status;
     }
 
     /// <summary>
@@ -191,13 +171,13 @@ public class TVisionSystem : System.IDisposable
     /// </summary>
     public int closeCamera(int idx)
     {
-        int functionReturnValue = 0;
+        int status;
         unsafe
         {
-            functionReturnValue = Module1.closeCamera(mCamera, idx);
+            status = Module1.closeCamera(mCamera, idx);
         }
         System.GC.KeepAlive(this);
-        return functionReturnValue;
+        return status;
     }
 
     /// <summary>
@@ -205,13 +185,13 @@ public class TVisionSystem : System.IDisposable
     /// </summary>
     public System.Drawing.Bitmap getImage(int idx)
     {
-        System.Drawing.Bitmap functionReturnValue = null;
+        System.Drawing.Bitmap image;
         unsafe
         {
-            functionReturnValue = Module1.getImage(mCamera, idx);
+            image = Module1.getImage(mCamera, idx);
         }
         System.GC.KeepAlive(this);
-        return functionReturnValue;
+        return image;
     }
 
     /// <summary>
@@ -221,20 +201,20 @@ public class TVisionSystem : System.IDisposable
     /// </summary>
     public TDetectePersonRes detectePerson(int idx)
     {
-        TDetectePersonRes functionReturnValue = new TDetectePersonRes();
+        TDetectePersonRes result = new TDetectePersonRes();
         unsafe
         {
             TPersonDetecte* detector = idx == 1 ? mDetectePerson1 : idx == 2 ? mDetectePerson2 : idx == 3 ? mDetectePerson3 : mDetectePerson0;
-            functionReturnValue.personRects.AddRange(Module1.detectePerson(detector, mCamera, idx));
-            functionReturnValue.isHavePerson = functionReturnValue.personRects.Count > 0;
-            if (mNeedUploadImg && functionReturnValue.isHavePerson && !mLastHavePerson[idx])
+            result.personRects.AddRange(Module1.detectePerson(detector, mCamera, idx));
+            result.isHavePerson = result.personRects.Count > 0;
+            if (mNeedUploadImg && result.isHavePerson && !mLastHavePerson[idx])
             {
                 Module1.saveImage(mCamera, idx, mUploadImgDir);
             }
         }
-        mLastHavePerson[idx] = functionReturnValue.isHavePerson;
+        mLastHavePerson[idx] = result.isHavePerson;
         System.GC.KeepAlive(this);
-        return functionReturnValue;
+        return result;
     }
 
     public void setNeedUploadImg([MarshalAs(UnmanagedType.U1)] bool need, string dir)
@@ -267,23 +247,20 @@ public class TVisionSystem : System.IDisposable
     [return: MarshalAs(UnmanagedType.U1)]
     public bool readDetectLayerShow()
     {
-        bool functionReturnValue = false;
         // Only when opened by a process is the shared block read. Otherwise the overlay is always
         // reported as shown.
-        if ((mIsOpenByProcess) == true)
+        if (mIsOpenByProcess)
         {
             unsafe
             {
                 // Any nonzero first byte of the shared block counts as shown.
-                functionReturnValue = *(byte*)mShareMM != 0;
-                return functionReturnValue;
+                return *(byte*)mShareMM != 0;
             }
         }
         else
         {
-            functionReturnValue = true;
+            return true;
         }
-        return functionReturnValue;
     }
 
     unsafe private TCamera* mCamera;
