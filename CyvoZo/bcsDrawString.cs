@@ -69,7 +69,7 @@ namespace CyvoZo
 
             if (aSolid != null)
             {
-                brush = (SolidBrush)aSolid;
+                brush = aSolid;
             }
 
         }

@@ -186,7 +186,7 @@ namespace CyvoZo
                 aStr2 = aStr2 + "\r\n";
                 aStr2 = aStr2 + "Content-Length: " + Encoding.UTF8.GetByteCount(aReplyMsg).ToString() + "\r\n";
                 aStr2 = aStr2 + "\r\n";
-                aStr2 = aStr2 + aReplyMsg.ToString();
+                aStr2 = aStr2 + aReplyMsg;
                 return serverWrite(aStr2);
             }
             // 接收数据

@@ -82,7 +82,7 @@ namespace ValreDex
             // there: earlier fields keep their file values and later ones keep the defaults.
             try
             {
-                cameraNode = XmlBCVConfig.Xd.SelectSingleNode("BCVConfig/camera" + Convert.ToString(mCameraIdx)) as XmlNode;
+                cameraNode = XmlBCVConfig.Xd.SelectSingleNode("BCVConfig/camera" + Convert.ToString(mCameraIdx));
                 if (cameraNode != null)
                 {
                     //账号

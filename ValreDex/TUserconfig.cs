@@ -408,7 +408,7 @@ namespace ValreDex
             Common.VisionSystem.setSaveImgPath(GAppDataDir);//默认值也是这个，不需要修改
             XmlBCVConfig.Xd.Load(ConfigPath);
 
-            root = XmlBCVConfig.Xd.SelectSingleNode("BCVConfig") as XmlNode;
+            root = XmlBCVConfig.Xd.SelectSingleNode("BCVConfig");
 
             //后续遍历后，没有的配置项需要有默认赋值。
             if (root != null)
