@@ -555,7 +555,7 @@ namespace ValreDex
             this.Name = "frmCameraPara";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "相机参数设置";
-            this.Shown += new System.EventHandler(this.frmCameraPara_Load);
+            this.Shown += new System.EventHandler(this.frmCameraPara_Shown);
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.frmCameraPara_FormClosed);
             this.gbGlobal.ResumeLayout(false);
             this.gbGlobal.PerformLayout();

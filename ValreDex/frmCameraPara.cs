@@ -182,8 +182,8 @@ namespace ValreDex
 
             // The old count is also kept in mlastCameraCnt so that listeners can see what it was
             // before this save.
-            int lastmameraCnt = Common.UserConfig.mCameraCnt;          // 相机个数，相机个数修改值启动子系统重启
-            Common.UserConfig.mlastCameraCnt = lastmameraCnt;
+            int lastCameraCnt = Common.UserConfig.mCameraCnt;          // 相机个数，相机个数修改值启动子系统重启
+            Common.UserConfig.mlastCameraCnt = lastCameraCnt;
             switch (cbCameraCnt.SelectedIndex)
             {
                 case 0:
@@ -198,11 +198,11 @@ namespace ValreDex
             }
             // A count change together with a camera change gives cameraParamAndNumChange, and a
             // count change alone gives cameraNumChange.
-            if (Common.UserConfig.mCameraCnt != lastmameraCnt && type == VisionSysParamChanged.cameraParamChange)
+            if (Common.UserConfig.mCameraCnt != lastCameraCnt && type == VisionSysParamChanged.cameraParamChange)
             {
                 type = VisionSysParamChanged.cameraParamAndNumChange;
             }
-            else if (Common.UserConfig.mCameraCnt != lastmameraCnt && type != VisionSysParamChanged.cameraParamChange)
+            else if (Common.UserConfig.mCameraCnt != lastCameraCnt && type != VisionSysParamChanged.cameraParamChange)
             {
                 type = VisionSysParamChanged.cameraNumChange;
             }
@@ -289,10 +289,9 @@ namespace ValreDex
 
         #region 按钮操作
         /// <summary>
-        /// This handler is wired to Shown, not Load, so it runs once after the form is first
-        /// displayed.
+        /// Runs once, after the form is first displayed.
         /// </summary>
-        private void frmCameraPara_Load(object sender, EventArgs e)
+        private void frmCameraPara_Shown(object sender, EventArgs e)
         {
             if (Common.UserConfig.GetCameraConfig(CameraIdx) != null)
             {
